@@ -2,7 +2,7 @@
 /// Member names must match the scene button names exactly, because the handlers parse object names
 /// into these enums.
 /// </summary>
-public class DefineButtonName
+namespace DefineButtonName
 {
     public enum UIMain_Btn
     {

@@ -84,7 +84,7 @@ public class GameManager : MonoBehaviour
 		NetHttp.HttpClient.channel = "channel=DB";
 		NetHttp.HttpClient.version = "version=2.0";
 		
-		NetHttp.HttpClient.serverURL = "http://203.0.113.31:8012?";
+		NetHttp.HttpClient.serverURL = (Resources.Load("Data/Server") as TextAsset).text.Trim();
 		
 		NetHttp.HttpClient.LogEnter();
 	}

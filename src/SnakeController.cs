@@ -335,7 +335,7 @@ public class SnakeController : MonoBehaviour
         }
     }
 
-    public void ImpactBlock(GameObject blockObj)
+    public void ImpactBlock(GameObject blockObj = null)
     {
         if (GameManager.instance.GetGameState() == GlobalDefine.GameState.EGS_Playing)
         {
@@ -511,6 +511,7 @@ public class SnakeController : MonoBehaviour
             }
             else if (HeadBody.CurDirection == GlobalDefine.Direction.DOWN && HeadBody.NextDirection == GlobalDefine.Direction.LEFT)
             {
+                Destroy(LeftArrowObj);
                 LeftArrowObj = null;
                 TempX = locationX - 1;
                 TempZ = locationZ;

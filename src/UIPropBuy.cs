@@ -38,4 +38,16 @@ public partial class UIPropBuy : MonoBehaviour
                 break;
         }
     }
+
+    //购买：交给免死护盾界面的购买/使用
+    void BuyClick()
+    {
+        UIFreeDieMenu.instance.ClickType(DefineButtonName.UIFreeDie_Btn.Button_xuanze.ToString());
+    }
+
+    //跳过：交给免死护盾界面的跳过
+    void SkipClick()
+    {
+        UIFreeDieMenu.instance.ClickType(DefineButtonName.UIFreeDie_Btn.Button_tiaoguo.ToString());
+    }
 }

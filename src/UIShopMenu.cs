@@ -200,13 +200,16 @@ public class UIShopMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Loops over the role list's child count, so the prop list needs at least as many children.
+    /// Makes every button of the role list and of the prop list interactable again.
     /// </summary>
     private void ClearBtnDisable()
     {
         for (int i = 0; i < roleListParent_Tex.transform.childCount; i++)
         {
             roleListParent_Tex.transform.GetChild(i).GetComponent<Button>().interactable = true;
+        }
+        for (int i = 0; i < propListParent.transform.childCount; i++)
+        {
             propListParent.transform.GetChild(i).GetComponent<Button>().interactable = true;
         }
     }

@@ -48,7 +48,7 @@ namespace GlobalDefine
     /// </summary>
     public enum EBodyType
     {
-        EHS_AI,
+        EHS_Enemy,
         EHS_Head,
         EHS_Body
     };
