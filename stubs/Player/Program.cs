@@ -75,27 +75,24 @@ public static class Program
         sb.AppendLine();
         foreach (GameObject go in Host.AllObjects())
             if (go.activeInHierarchy && go.GetComponent<Text>() is Text t && t.enabled && t.text.Length > 0)
-                sb.Append("  ").Append(go.name).Append(": ").AppendLine(t.text.Replace("\n", " "));
+                sb.Append("  ").Append(go.transform.parent.name).Append('/').Append(go.name).Append(": ").AppendLine(t.text.Replace("\n", " "));
         foreach (var label in Host.GuiLabels) sb.Append("  ").AppendLine(label.Value);
-        if (placed.Count > 0 && Camera.main) DrawGrid(sb, placed);
+        if (placed.Count > 0) DrawGrid(sb, placed);
         sb.AppendLine("arrows/WASD: move or steer   Enter: press   Escape: back");
         return sb.ToString().Replace("\n", "\r\n");
     }
 
-    /// <summary>The field around the point the camera looks at: up is -z, right is -x, one cell per world unit.</summary>
+    /// <summary>The play field seen from above as the main camera sees it: up is -z, right is -x, one cell per world unit.</summary>
     static void DrawGrid(StringBuilder sb, List<GameObject> placed)
     {
-        Transform cam = Camera.main.transform;
-        Vector3 f = cam.forward;
-        Vector3 centre = Math.Abs(f.y) > 1e-3f ? cam.position + f * (-cam.position.y / f.y) : cam.position;
         var cells = new char[GridHeight, GridWidth];
         for (int r = 0; r < GridHeight; r++)
             for (int c = 0; c < GridWidth; c++) cells[r, c] = '.';
         foreach (GameObject go in placed)
         {
             Vector3 p = go.transform.position;
-            int col = (int)Math.Round(centre.x - p.x) + GridWidth / 2;
-            int row = (int)Math.Round(p.z - centre.z) + GridHeight / 2;
+            int col = GridWidth / 2 - (int)Math.Round(p.x, MidpointRounding.AwayFromZero);
+            int row = GridHeight / 2 + (int)Math.Round(p.z, MidpointRounding.AwayFromZero);
             if (row < 0 || row >= GridHeight || col < 0 || col >= GridWidth || cells[row, col] == '@') continue;
             cells[row, col] = Glyph(go);
         }
