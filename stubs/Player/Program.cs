@@ -74,8 +74,13 @@ public static class Program
         }
         sb.AppendLine();
         foreach (GameObject go in Host.AllObjects())
-            if (go.activeInHierarchy && go.GetComponent<Text>() is Text t && t.enabled && t.text.Length > 0)
+        {
+            if (!go.activeInHierarchy) continue;
+            if (go.GetComponent<Text>() is Text t && t.enabled && t.text.Length > 0)
                 sb.Append("  ").Append(go.transform.parent.name).Append('/').Append(go.name).Append(": ").AppendLine(t.text.Replace("\n", " "));
+            if (go.GetComponent<Slider>() is Slider s)
+                sb.Append("  ").Append(go.name).Append(": ").Append((int)(s.value * 100)).AppendLine("%");
+        }
         foreach (var label in Host.GuiLabels) sb.Append("  ").AppendLine(label.Value);
         if (placed.Count > 0) DrawGrid(sb, placed);
         sb.AppendLine("arrows/WASD: move or steer   Enter: press   Escape: back");
