@@ -18,6 +18,7 @@ public abstract class GameTest : System.IDisposable
 
     protected GameTest()
     {
+        UnityEngine.Random.rng = new System.Random(1);
         PlayerPrefs.DeleteAll();
         StartPlayer();
     }
@@ -96,15 +97,9 @@ public abstract class GameTest : System.IDisposable
     }
 
     /// <summary>No exception and no error was logged.</summary>
-    protected static void AssertCleanLog() => Assert.Empty(Debug.errors);
+    protected static void AssertCleanLog() => Assert.True(Debug.errors.Count == 0, string.Join("\n", Debug.errors));
 
     protected static bool IsShown(GameObject screen) => Screen(screen).gameObject.activeInHierarchy;
-
-    /// <summary>Runs frames until done holds, for at most the given seconds.</summary>
-    protected static void RunUntil(System.Func<bool> done, float seconds = 5f)
-    {
-        for (float t = 0; t < seconds && !done(); t += Frame) Host.RunFrame(Frame);
-    }
 
     /// <summary>From the main menu after the first run: hero 1, skip the voice tip, on to the shield screen.</summary>
     protected static void StartMatch()
@@ -127,17 +122,31 @@ public abstract class GameTest : System.IDisposable
 
     protected static List<GameObject> Obstacles => (List<GameObject>)GetField(GameManager.instance, "DynamicObstack");
 
-    /// <summary>Moves a randomly placed enemy, item or obstacle onto the head, then runs two frames.</summary>
-    protected static void PutOnHead(GameObject obj)
+    /// <summary>Moves a randomly placed enemy, item or obstacle to a position.</summary>
+    protected static void MoveTo(GameObject obj, Vector3 at)
     {
-        Vector3 at = Head.transform.position;
         if (obj.GetComponent<Body>() is Body body)
         {
             body.fMovedTime = 0f;
             body.Relocated(at);
         }
         else obj.transform.position = at;
+    }
+
+    /// <summary>Moves an enemy, item or obstacle onto the head, then runs two frames.</summary>
+    protected static void PutOnHead(GameObject obj)
+    {
+        MoveTo(obj, Head.transform.position);
         Run(2);
+    }
+
+    /// <summary>Moves every enemy, item and obstacle to the corner farthest from the head, so that play is deterministic.</summary>
+    protected static void ClearAroundHead()
+    {
+        MapDataManager.Position2Cell(Head.transform.position, out int x, out int z);
+        Vector3 corner = MapDataManager.Cell2Position(x < 20 ? 37 : 2, z < 10 ? 17 : 2);
+        foreach (GameObject obj in Host.AllObjects())
+            if (obj.tag == "aihero" || obj.tag == "Item" || obj.tag == "block") MoveTo(obj, corner);
     }
 
     /// <summary>The stats server stand-in at the address of Data/Server.txt; Text holds the lines it received.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for Unity's player loop: the message order (Awake, OnEnable, Start, Update, LateUpdate, OnGUI,
+// Stand-in for Unity's player loop: the message order (Awake, OnEnable, Start, OnTriggerEnter, Update, LateUpdate, OnGUI,
 // OnDisable), Invoke, coroutines, trigger contacts and end-of-frame destruction. Not Unity: a plain replacement that
 // the text player and the tests drive one frame at a time through RunFrame.
 using System;
@@ -61,6 +61,7 @@ namespace UnityEngine
                     b.started = true;
                     Call(b, "Start");
                 }
+            Physics.Step();
             foreach (Behaviour b in Behaviours())
                 if (b.started && b.isActiveAndEnabled) Call(b, "Update");
 
@@ -69,8 +70,6 @@ namespace UnityEngine
 
             foreach (Behaviour b in Behaviours())
                 if (b.started && b.isActiveAndEnabled) Call(b, "LateUpdate");
-
-            Physics.Step();
 
             guiLabels.Clear();
             foreach (Behaviour b in Behaviours())

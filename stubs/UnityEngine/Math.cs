@@ -193,7 +193,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static readonly System.Random rng = new System.Random();
+        internal static System.Random rng = new System.Random();
         /// <summary>min inclusive, max exclusive (max when max &lt;= min).</summary>
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
         /// <summary>Both ends inclusive.</summary>
