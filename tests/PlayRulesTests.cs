@@ -133,8 +133,9 @@ public class PlayRulesTests : GameTest
         for (int f = 0; f < 30; f++)
         {
             Run(1);
-            foreach (Transform popup in hud.Cast<Transform>().Where(t => seen.Add(t.gameObject) && t.Find("Text")))
-                shown.Add((f, popup.Find("Text").GetComponent<Text>().text));
+            for (int c = 0; c < hud.childCount; c++)
+                if (seen.Add(hud.GetChild(c).gameObject) && hud.GetChild(c).Find("Text"))
+                    shown.Add((f, hud.GetChild(c).Find("Text").GetComponent<Text>().text));
         }
         Assert.Equal(new[] { "#1", "#2", "#3" }, shown.Select(s => s.text).Where(t => t.StartsWith("#")));
         Assert.Equal((0, "#1"), shown[0]);

@@ -50,7 +50,6 @@ namespace UnityEngine
         {
             Time.frameCount++;
             Input.SetFrame(keys);
-            Time.unscaledDeltaTime = deltaTime;
             Time.deltaTime = deltaTime * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.unscaledTime += deltaTime;
@@ -240,7 +239,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static float time { get; internal set; }
         internal static float unscaledTime;

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0f) { }
 
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
@@ -66,7 +65,6 @@ namespace UnityEngine
         /// <summary>Rotates z degrees around z, then x around x, then y around y.</summary>
         public static Quaternion Euler(Vector3 e) =>
             AngleAxis(e.y, Vector3.up) * AngleAxis(e.x, Vector3.right) * AngleAxis(e.z, Vector3.forward);
-        public static Quaternion Euler(float x, float y, float z) => Euler(new Vector3(x, y, z));
 
         public Vector3 eulerAngles
         {
@@ -170,8 +168,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
     }
 
     public struct Resolution

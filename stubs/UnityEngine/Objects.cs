@@ -57,7 +57,6 @@ namespace UnityEngine
         internal bool keptOnLoad;
         string tagName = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool register)
@@ -145,7 +144,7 @@ namespace UnityEngine
         public T[] GetComponents<T>() => owner.GetComponents<T>();
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -237,8 +236,6 @@ namespace UnityEngine
             }
             return cur;
         }
-
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }
 
     public class RectTransform : Transform { }

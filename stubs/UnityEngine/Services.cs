@@ -183,7 +183,7 @@ namespace UnityEngine
                 float along = Vector3.Dot(to, ray.direction);
                 if (along < 0 || along > best || (to - ray.direction * along).magnitude > c.radius) continue;
                 best = along;
-                hit = new RaycastHit { collider = c, point = ray.origin + ray.direction * along, distance = along };
+                hit = new RaycastHit { collider = c };
             }
             return hit.collider != null;
         }
