@@ -32,6 +32,8 @@ public abstract class GameTest : System.IDisposable
         SetStatic(typeof(StartGame), "isHaveClone", false);
         ((System.Collections.IDictionary)GetStatic(typeof(Client.XmlInterface), "ParserDic")).Clear();
         ((System.Collections.IList)GetStatic(typeof(PopupManager), "PopupList")).Clear();
+        SetStatic(typeof(PopupManager), "CurTimer", GetStatic(typeof(PopupManager), "Interval"));
+        ((System.Collections.IDictionary)GetStatic(typeof(MapDataManager), "MapCollisions")).Clear();
         GlobalData.curType = UIType.UIMain;
         GlobalData.index = 0;
         SceneManager.LoadSceneAsync("UI_RetroSnaker");

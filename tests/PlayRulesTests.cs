@@ -183,23 +183,26 @@ public class PlayRulesTests : GameTest
         Assert.Equal(State.EGS_Playing, Game.GetGameState());
     }
 
-    [Fact]
-    public void InvincibleHeadAtAWallChoosesBetweenTwoArrows()
+    [Theory]
+    [InlineData(GlobalDefine.Direction.UP, KeyCode.RightArrow, GlobalDefine.Direction.RIGHT, -1)]
+    [InlineData(GlobalDefine.Direction.DOWN, KeyCode.LeftArrow, GlobalDefine.Direction.LEFT, 1)]
+    public void InvincibleHeadAtAWallChoosesBetweenTwoArrows(GlobalDefine.Direction heading, KeyCode turn, GlobalDefine.Direction turned, int leftArrowSide)
     {
         OpenMatch(shields: 1);
         Resume(true);
         Game.ClearAllSceneDynamicObstack();
+        Snake.HeadBody.NextDirection = heading;
         for (int i = 0; i < 300 && Game.GetGameState() == State.EGS_Playing; i++) Run(1);
         Assert.Equal(State.EGS_Choosing, Game.GetGameState());
         var left = (GameObject)GetField(Snake, "LeftArrowObj");
         var right = (GameObject)GetField(Snake, "RightArrowObj");
         MapDataManager.Position2Cell(Snake.HeadBody.transform.position, out int x, out int z);
-        Assert.Equal(MapDataManager.Cell2Position(x - 1, z), left.transform.position);
-        Assert.Equal(MapDataManager.Cell2Position(x + 1, z), right.transform.position);
+        Assert.Equal(MapDataManager.Cell2Position(x + leftArrowSide, z), left.transform.position);
+        Assert.Equal(MapDataManager.Cell2Position(x - leftArrowSide, z), right.transform.position);
 
-        Press(KeyCode.RightArrow);
+        Press(turn);
         Assert.Equal(State.EGS_Playing, Game.GetGameState());
-        Assert.Equal(GlobalDefine.Direction.RIGHT, Snake.HeadBody.CurDirection);
+        Assert.Equal(turned, Snake.HeadBody.CurDirection);
         Assert.Equal(right.transform.position, Snake.HeadBody.nextPos);
         Assert.False(left);
         Assert.True(right);

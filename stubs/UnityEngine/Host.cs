@@ -228,6 +228,8 @@ namespace UnityEngine
             contacts.Clear();
             guiLabels.Clear();
             Time.timeScale = 1f;
+            Time.time = Time.unscaledTime = 0f;
+            Time.frameCount = 0;
             QuitRequested = false;
             EventSystems.EventSystem.current = null;
             SceneManagement.SceneManager.Reset();
