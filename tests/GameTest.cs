@@ -103,6 +103,13 @@ public abstract class GameTest : System.IDisposable
 
     protected static bool IsShown(GameObject screen) => Screen(screen).gameObject.activeInHierarchy;
 
+    /// <summary>The main menu is shown again with Button_chuzheng selected.</summary>
+    protected static void AssertOnMainMenu()
+    {
+        Assert.True(IsShown(UIManager.instance.UIMain));
+        Assert.Equal("Button_chuzheng", Selected);
+    }
+
     /// <summary>From the main menu after the first run: hero 1, skip the voice tip, on to the shield screen.</summary>
     protected static void StartMatch()
     {

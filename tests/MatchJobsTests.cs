@@ -164,8 +164,7 @@ public class MatchJobsTests : GameTest
         SelectByArrows("Button_fanhui");
         Press(KeyCode.Return);
         Run(2);
-        Assert.True(IsShown(UIManager.instance.UIMain));
-        Assert.Equal("Button_chuzheng", Selected);
+        AssertOnMainMenu();
         Assert.Equal(score.ToString(), TextOf(Screen(UIManager.instance.UIMain), "Text (1)"));
         AssertCleanLog();
     }
@@ -199,8 +198,7 @@ public class MatchJobsTests : GameTest
 
         Press(KeyCode.Return);
         Run(2);
-        Assert.True(IsShown(UIManager.instance.UIMain));
-        Assert.Equal("Button_chuzheng", Selected);
+        AssertOnMainMenu();
         AssertCleanLog();
     }
 
@@ -225,8 +223,7 @@ public class MatchJobsTests : GameTest
 
         Press(KeyCode.Escape, KeyCode.Return);
         Run(2);
-        Assert.True(IsShown(UIManager.instance.UIMain));
-        Assert.Equal("Button_chuzheng", Selected);
+        AssertOnMainMenu();
 
         Press(KeyCode.Escape);
         Assert.Equal("是否退出游戏?", TextOf(exist, "Image_beijing/Text (2)"));

@@ -45,8 +45,7 @@ public class MenuJobsTests : GameTest
 
         Press(KeyCode.Return);
         Assert.False(help.gameObject.activeInHierarchy);
-        Assert.True(IsShown(UIManager.instance.UIMain));
-        Assert.Equal("Button_chuzheng", Selected);
+        AssertOnMainMenu();
         AssertCleanLog();
     }
 
@@ -71,8 +70,7 @@ public class MenuJobsTests : GameTest
         SelectByArrows("Button_fanhui");
         Press(KeyCode.Return);
         Assert.False(role.gameObject.activeInHierarchy);
-        Assert.True(IsShown(UIManager.instance.UIMain));
-        Assert.Equal("Button_chuzheng", Selected);
+        AssertOnMainMenu();
         AssertCleanLog();
     }
 

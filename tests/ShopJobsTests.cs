@@ -79,8 +79,7 @@ public class ShopJobsTests : GameTest
         SelectByArrows("Button_fanhui");
         Press(KeyCode.Return);
         Assert.False(shop.gameObject.activeInHierarchy);
-        Assert.True(IsShown(UIManager.instance.UIMain));
-        Assert.Equal("Button_chuzheng", Selected);
+        AssertOnMainMenu();
         AssertCleanLog();
     }
 }
