@@ -21,7 +21,7 @@ namespace UnityEngine
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<KeyValuePair<Rect, string>> guiLabels = new List<KeyValuePair<Rect, string>>();
-        static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
+        internal static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>The labels OnGUI drew in the last frame.</summary>
@@ -61,21 +61,22 @@ namespace UnityEngine
                     Call(b, "Start");
                 }
             Physics.Step();
-            foreach (Behaviour b in Behaviours())
-                if (b.started && b.isActiveAndEnabled) Call(b, "Update");
-
+            SendToStarted("Update");
             RunInvokes();
             RunCoroutines();
-
-            foreach (Behaviour b in Behaviours())
-                if (b.started && b.isActiveAndEnabled) Call(b, "LateUpdate");
-
+            SendToStarted("LateUpdate");
             guiLabels.Clear();
-            foreach (Behaviour b in Behaviours())
-                if (b.started && b.isActiveAndEnabled) Call(b, "OnGUI");
+            SendToStarted("OnGUI");
 
             SceneManagement.SceneManager.Advance();
             FlushDestroyed();
+        }
+
+        /// <summary>Sends a per-frame message to every active, enabled behaviour whose Start has run.</summary>
+        static void SendToStarted(string message)
+        {
+            foreach (Behaviour b in Behaviours())
+                if (b.started && b.isActiveAndEnabled) Call(b, message);
         }
 
         static List<Behaviour> Behaviours()
@@ -234,8 +235,6 @@ namespace UnityEngine
             EventSystems.EventSystem.current = null;
             SceneManagement.SceneManager.Reset();
         }
-
-        internal static HashSet<(Collider, Collider)> Contacts => contacts;
     }
 
     public static class Time

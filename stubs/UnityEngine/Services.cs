@@ -153,10 +153,10 @@ namespace UnityEngine
                     if (a.gameObject == b.gameObject) continue;
                     if (Vector3.Distance(a.transform.position, b.transform.position) >= a.radius + b.radius) continue;
                     now.Add((a, b));
-                    if (!Host.Contacts.Contains((a, b))) began.Add((a, b));
+                    if (!Host.contacts.Contains((a, b))) began.Add((a, b));
                 }
-            Host.Contacts.Clear();
-            Host.Contacts.UnionWith(now);
+            Host.contacts.Clear();
+            Host.contacts.UnionWith(now);
             foreach (var (a, b) in began)
             {
                 Trigger(a, b);
