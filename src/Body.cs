@@ -114,9 +114,8 @@ public class Body : MonoBehaviour
         {
             tag = "aihero";
             ActiveCountdown = UnityEngine.Random.Range(ActiveRoundMin, ActiveRoundMax);
-            // Range(0, 3) with ints excludes 3, so only the first three Direction values are ever
-            // picked.
-            CurDirection = (GlobalDefine.Direction)(UnityEngine.Random.Range(0, 3));
+            // Range(0, 4) with ints excludes 4, so any of the four real Direction values is picked.
+            CurDirection = (GlobalDefine.Direction)(UnityEngine.Random.Range(0, 4));
             NextDirection = CurDirection;
 
             RecalLocationInfo();
@@ -481,7 +480,7 @@ public class Body : MonoBehaviour
             }
             else
             {
-                NextDirection = (GlobalDefine.Direction)UnityEngine.Random.Range(0, 3);
+                NextDirection = (GlobalDefine.Direction)UnityEngine.Random.Range(0, 4);
                 PreBlockDir = NextDirection;
             }
 
@@ -543,7 +542,7 @@ public class Body : MonoBehaviour
 
         if (_img != null)
         {
-            Destroy(_img.gameObject);
+            Destroy(_img.transform.parent.gameObject);
         }
         _img = null;
     }
@@ -716,6 +715,7 @@ public class Body : MonoBehaviour
     {
         moveSpeed = 0f;
         moveScale = 1;
+        fCellTime = 1f / (moveSpeed * moveScale);
         DeathDelay = delaySeconds;
     }
 

@@ -126,7 +126,7 @@ public class CheckpointConfig
                 sCheckPoint.RefreshInterval = uint.Parse(root.GetAttribute("RefreshInterval"));
             XmlAttribute xatRefreshRange = root.GetAttributeNode("RefreshRange");
             if (xatRefreshRange != null)
-                sCheckPoint.RefreshRange = float.Parse(root.GetAttribute("RefreshRange"));
+                sCheckPoint.RefreshRange = float.Parse(root.GetAttribute("RefreshRange"), System.Globalization.CultureInfo.InvariantCulture);
             XmlAttribute xatTipsTime = root.GetAttributeNode("TipsTime");
             if (xatTipsTime != null)
                 sCheckPoint.TipsTime = uint.Parse(root.GetAttribute("TipsTime"));

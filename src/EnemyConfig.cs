@@ -86,7 +86,7 @@ public class EnemyConfig
                 sEnemy.AvatarID = uint.Parse(root.GetAttribute("AvatarID"));
             XmlAttribute xatSpeed = root.GetAttributeNode("Speed");
             if (xatSpeed != null)
-                sEnemy.Speed = float.Parse(root.GetAttribute("Speed"));
+                sEnemy.Speed = float.Parse(root.GetAttribute("Speed"), System.Globalization.CultureInfo.InvariantCulture);
             // A repeated ID makes Add throw.
             m_Dic.Add(sEnemy.EnemyID, sEnemy);
         }

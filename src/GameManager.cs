@@ -607,9 +607,8 @@ public class GameManager : MonoBehaviour
 		SoundManager.instance.PlaySound("prefab/music/Three");
 		SoundManager.instance.PlayVoice(MsgType.Eliminate);
 		
-		// The score uses the count from before it is incremented, so the first clear of a chain
-		// scores from a count of 0.
-		int ele = CalEliminateScore(EliminateCount++);
+		// The count is incremented first, so the first clear of a chain scores from a count of 1.
+		int ele = CalEliminateScore(++EliminateCount);
 		ChangeScore(ele);
 		return ele;
 	}

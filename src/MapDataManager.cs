@@ -34,8 +34,10 @@ public class MapDataManager
             MapConfig.SMapData mapData = new MapConfig.SMapData();
             if (MapConfig.GetInstance().GetMapConfigByID(mapID, ref mapData))
             {
-                if (ResourceCache.LoadTexture("MapCollisionTex/" + mapData.ResName, out CurMapCollisionData))
+                byte[] collisionData;
+                if (ResourceCache.LoadTexture("MapCollisionTex/" + mapData.ResName, out collisionData))
                 {
+                    CurMapCollisionData = collisionData;
                     MapCollisions.Add(mapID, CurMapCollisionData);
                 }
             }

@@ -78,7 +78,7 @@ public class MsgConfig
             }
             XmlAttribute xatProbability = root.GetAttributeNode("Probability");
             if (xatProbability != null)
-                sMsg.Probability = float.Parse(root.GetAttribute("Probability"));
+                sMsg.Probability = float.Parse(root.GetAttribute("Probability"), System.Globalization.CultureInfo.InvariantCulture);
             // Two rows with the same Type make Add throw.
             m_Dic.Add(sMsg.Type, sMsg);
         }

@@ -101,7 +101,7 @@ public class PropConfig
                 string[] array = strValue.Split(':');
                 for (int nIndex = 0; nIndex < array.Length; nIndex++)
                 {
-                    sProp.Quota.Add(float.Parse(array[nIndex]));
+                    sProp.Quota.Add(float.Parse(array[nIndex], System.Globalization.CultureInfo.InvariantCulture));
                 }
             }
             // A repeated ID makes Add throw.

@@ -124,6 +124,7 @@ public class SnakeController : MonoBehaviour
             RightArrowObj.transform.Rotate(roateRight);
         }
 
+        CancelInvoke("ChoosingTimeOver");
         Invoke("ChoosingTimeOver", 3.0f);
     }
     //转向时间到，继续保持原方向向前

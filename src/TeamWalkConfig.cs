@@ -78,7 +78,7 @@ public class TeamWalkConfig {
 			XmlAttribute speed = Element.GetAttributeNode("TeamSpeed");
 			if( speed != null )
 			{
-				Data.TeamSpeed = float.Parse(Element.GetAttribute("TeamSpeed"));
+				Data.TeamSpeed = float.Parse(Element.GetAttribute("TeamSpeed"), System.Globalization.CultureInfo.InvariantCulture);
 			}
 		
 			// Keyed by TeamNumber, so two rows with the same count make Add throw.

@@ -66,9 +66,11 @@ public class UIHelpMenu : MonoBehaviour
         if (int.Parse(str) == 1)
         {
             leftBtnHint.gameObject.SetActive(false);
+            rightBtnHint.gameObject.SetActive(true);
         }
         else if (int.Parse(str) == 5)
         {
+            leftBtnHint.gameObject.SetActive(true);
             rightBtnHint.gameObject.SetActive(false);
         }
         else

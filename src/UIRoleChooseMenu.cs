@@ -212,9 +212,11 @@ public class UIRoleChooseMenu : MonoBehaviour
             if (Int32.Parse(tempType) == 0)
             {
                 leftBtnHint.SetActive(false);
+                rightBtnHint.SetActive(true);
             }
             else if (Int32.Parse(tempType) == 10)
             {
+                leftBtnHint.SetActive(true);
                 rightBtnHint.SetActive(false);
             }
             else

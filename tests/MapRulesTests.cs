@@ -48,6 +48,19 @@ public class MapRulesTests : GameTest
         Assert.Equal((cx, cz), CellOf(new Vector3(px, 0f, pz)));
     }
 
+    [Fact]
+    public void MapWithoutCollisionTextureKeepsThePreviousGrid()
+    {
+        var maps = (System.Collections.Generic.Dictionary<uint, MapConfig.SMapData>)GetField(MapConfig.GetInstance(), "m_Dic");
+        maps[901] = new MapConfig.SMapData { LevelID = 901, ResName = "Missing" };
+        byte[] before = Grid;
+        MapDataManager.LoadMapCollision(901);
+        maps.Remove(901);
+        Assert.Same(before, Grid);
+        Assert.True(MapDataManager.IsMapCollision(MapDataManager.Cell2Position(0, 5)));
+        Assert.False(((IDictionary)GetStatic(typeof(MapDataManager), "MapCollisions")).Contains(901u));
+    }
+
     [Theory]
     [InlineData(-1, 5, true)]
     [InlineData(40, 5, true)]

@@ -102,8 +102,8 @@ public class MatchJobsTests : GameTest
         Assert.Equal(3, GameManager.instance.GetHeroNum());
         PutOnHead(pair[1]);
         Assert.Equal(1, GameManager.instance.GetHeroNum());
-        Assert.Equal(20 + 1 + 20 + 25, GameManager.instance.GetScore());
-        Assert.Equal("66", TextOf(hud, "Image_biaoti/Text (1)"));
+        Assert.Equal(20 + 1 + 20 + 50, GameManager.instance.GetScore());
+        Assert.Equal("91", TextOf(hud, "Image_biaoti/Text (1)"));
         AssertCleanLog();
     }
 

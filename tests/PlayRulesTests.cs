@@ -57,10 +57,10 @@ public class PlayRulesTests : GameTest
     }
 
     [Theory]
-    [InlineData(0, 25)]
-    [InlineData(1, 50)]
-    [InlineData(2, 75)]
-    [InlineData(3, 100)]
+    [InlineData(0, 50)]
+    [InlineData(1, 75)]
+    [InlineData(2, 100)]
+    [InlineData(3, 125)]
     public void EliminationScoreGrowsWithCombo(int count, int expected)
     {
         typeof(GameManager).GetField("EliminateCount", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
@@ -71,7 +71,7 @@ public class PlayRulesTests : GameTest
     }
 
     [Theory]
-    [InlineData(new uint[] { 101, 101, 101 }, 1, 3 * 20 + 25)]
+    [InlineData(new uint[] { 101, 101, 101 }, 1, 3 * 20 + 50)]
     [InlineData(new uint[] { 101, 102, 101 }, 4, 3 * 20)]
     public void CatchingThreeAlikeInARowEliminatesThem(uint[] avatars, int bodyNodes, int score)
     {
@@ -115,6 +115,18 @@ public class PlayRulesTests : GameTest
     public void SpeedRateFollowsShippedTeamWalkTable(int teamSize, float rate)
     {
         Assert.Equal(rate, TeamWalkConfig.GetInstance().GetSpeedRateByTeamNum(teamSize));
+    }
+
+    [Fact]
+    public void SpawnedEnemiesSetOffInEachOfTheFourDirections()
+    {
+        OpenMatch();
+        var avatar = new AvatarConfig.SAvatarData();
+        Assert.True(AvatarConfig.GetInstance().GetAvatarConfigByID(101, ref avatar));
+        var enemies = Enumerable.Range(0, 40).Select(i => ResourceCache.CreateObj(avatar.Res, MapDataManager.Cell2Position(20, 10))).ToList();
+        Run(1);
+        var directions = enemies.Select(e => e.GetComponent<Body>().CurDirection).Distinct().OrderBy(d => d);
+        Assert.Equal(new[] { GlobalDefine.Direction.UP, GlobalDefine.Direction.DOWN, GlobalDefine.Direction.LEFT, GlobalDefine.Direction.RIGHT }, directions);
     }
 
     [Fact]

@@ -24,4 +24,27 @@ public class StartTests : GameTest
         Assert.Single(Host.AllObjects().FindAll(go => go.GetComponent<UIManager>() != null));
         AssertCleanLog();
     }
+
+    [Fact]
+    public void StartUnderACommaDecimalCultureReadsTheTablesDottedDecimals()
+    {
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            StartPlayer();
+            var enemy = new EnemyConfig.SEnemyData();
+            Assert.True(EnemyConfig.GetInstance().GetEnemyConfigByID(1, ref enemy));
+            Assert.Equal(1.5f, enemy.Speed);
+            var level = new CheckpointConfig.SCheckPointData();
+            Assert.True(CheckpointConfig.GetInstance().GetCheckPointConfigByID(1, ref level));
+            Assert.Equal(0.5f, level.RefreshRange);
+            Assert.Equal(2.5f, TeamWalkConfig.GetInstance().GetSpeedRateByTeamNum(2));
+            AssertCleanLog();
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
+    }
 }
