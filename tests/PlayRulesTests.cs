@@ -121,9 +121,8 @@ public class PlayRulesTests : GameTest
     public void SpawnedEnemiesSetOffInEachOfTheFourDirections()
     {
         OpenMatch();
-        var avatar = new AvatarConfig.SAvatarData();
-        Assert.True(AvatarConfig.GetInstance().GetAvatarConfigByID(101, ref avatar));
-        var enemies = Enumerable.Range(0, 40).Select(i => ResourceCache.CreateObj(avatar.Res, MapDataManager.Cell2Position(20, 10))).ToList();
+        var enemies = Enumerable.Range(0, 40).Select(i => Enemy(101)).ToList();
+        enemies.ForEach(e => MoveTo(e, MapDataManager.Cell2Position(20, 10)));
         Run(1);
         var directions = enemies.Select(e => e.GetComponent<Body>().CurDirection).Distinct().OrderBy(d => d);
         Assert.Equal(new[] { GlobalDefine.Direction.UP, GlobalDefine.Direction.DOWN, GlobalDefine.Direction.LEFT, GlobalDefine.Direction.RIGHT }, directions);
