@@ -3,7 +3,7 @@ using GlobalDefine;
 using UnityEngine;
 using Xunit;
 
-public class SoundAndStatsJobsTests : GameTest
+public class SoundAndStatsTests : GameTest
 {
     [Fact]
     public void MenuMusicEffectsMapMusicVoiceAndFailureSoundPlayAndStop()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class ShopJobsTests : GameTest
+public class ShopTests : GameTest
 {
     [Fact]
     public void LockedHeroUnlocksWithCoinsAndMoneyUnlockFailsUnpaid()

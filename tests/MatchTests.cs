@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class MatchJobsTests : GameTest
+public class MatchTests : GameTest
 {
     static void CatchAllEnemies()
     {

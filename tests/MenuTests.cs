@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class MenuJobsTests : GameTest
+public class MenuTests : GameTest
 {
     [Fact]
     public void FirstRunChuzhengOpensHelpAndLeavingItGrantsTwoShieldsThenHeroScreen()
