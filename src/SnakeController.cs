@@ -495,7 +495,7 @@ public class SnakeController : MonoBehaviour
                 pos = MapDataManager.Cell2Position(TempX, TempZ);
                 HeadBody.ForceReDirection(HeadBody.NextDirection, pos, TempX, TempZ);
 
-                MovePathNodes[0] = pos;//让路线小方格和身body一致
+                MovePathNodes[0] = pos;//让路线小方格和身体一致
                 ChoosingTimeOver();
             }
             else if (HeadBody.CurDirection == GlobalDefine.Direction.DOWN && HeadBody.NextDirection == GlobalDefine.Direction.RIGHT)
@@ -507,7 +507,7 @@ public class SnakeController : MonoBehaviour
                 pos = MapDataManager.Cell2Position(TempX, TempZ);
                 HeadBody.ForceReDirection(HeadBody.NextDirection, pos, TempX, TempZ);
 
-                MovePathNodes[0] = pos;//让路线小方格和身body一致
+                MovePathNodes[0] = pos;//让路线小方格和身体一致
                 ChoosingTimeOver();
             }
             else if (HeadBody.CurDirection == GlobalDefine.Direction.DOWN && HeadBody.NextDirection == GlobalDefine.Direction.LEFT)
@@ -519,7 +519,7 @@ public class SnakeController : MonoBehaviour
                 pos = MapDataManager.Cell2Position(TempX, TempZ);
                 HeadBody.ForceReDirection(HeadBody.NextDirection, pos, TempX, TempZ);
 
-                MovePathNodes[0] = pos;//让路线小方格和身body一致
+                MovePathNodes[0] = pos;//让路线小方格和身体一致
                 ChoosingTimeOver();
             }
         }
