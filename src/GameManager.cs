@@ -100,7 +100,7 @@ public class GameManager : MonoBehaviour
 			fGhostInterval = checkpointData.RefreshInterval;
 			fGhostRate = checkpointData.RefreshRange;
 			// The ghost speed is taken from RefreshInterval here as well.
-			fGhostSpeed = (float)checkpointData.RefreshInterval;
+			fGhostSpeed = checkpointData.RefreshInterval;
 			fGhostWarningTime = checkpointData.TipsTime;
 		}	
 	}
@@ -340,7 +340,7 @@ public class GameManager : MonoBehaviour
 				{
 					fGhostInterval = checkpointData.RefreshInterval;
 					fGhostRate = checkpointData.RefreshRange;
-					fGhostSpeed = (float)checkpointData.RefreshInterval;
+					fGhostSpeed = checkpointData.RefreshInterval;
 					fGhostWarningTime = checkpointData.TipsTime;
 				}
 				break;

@@ -19,7 +19,7 @@ public class ResourceCache
 
         //重新生成新的对象
         if (ResDic.ContainsKey(strPrefabPath))
-            obj_ret = GameObject.Instantiate(ResDic[strPrefabPath], pos, ResDic[strPrefabPath].transform.rotation) as GameObject;
+            obj_ret = GameObject.Instantiate(ResDic[strPrefabPath], pos, ResDic[strPrefabPath].transform.rotation);
         else
         { // cache the spawned prefab
             GameObject prefab = Resources.Load(strPrefabPath) as GameObject;
@@ -27,7 +27,7 @@ public class ResourceCache
             if (prefab)
             {
                 ResDic.Add(strPrefabPath, prefab);
-                obj_ret = GameObject.Instantiate(ResDic[strPrefabPath], pos, prefab.transform.rotation) as GameObject;
+                obj_ret = GameObject.Instantiate(ResDic[strPrefabPath], pos, prefab.transform.rotation);
             }
             else
             {
@@ -54,7 +54,7 @@ public class ResourceCache
 
     public static bool LoadText(string strPath, out byte[] datas)
     {
-        TextAsset textRes = (TextAsset)Resources.Load<TextAsset>(strPath);
+        TextAsset textRes = Resources.Load<TextAsset>(strPath);
         if (textRes)
         {
             datas = textRes.bytes;
@@ -73,7 +73,7 @@ public class ResourceCache
     /// </summary>
     public static bool LoadTexture(string strPath, out byte[] datas)
     {
-        Texture2D textRes = (Texture2D)Resources.Load<Texture2D>(strPath);
+        Texture2D textRes = Resources.Load<Texture2D>(strPath);
         if (textRes)
         {
             Color[] color = textRes.GetPixels();

@@ -398,7 +398,7 @@ public class UIRoleHintMenu : MonoBehaviour {
 	{
 		temp = index;
 		if(! this.transform.GetChild(0).gameObject.activeInHierarchy){
-			this.transform.GetChild(0).gameObject.gameObject.SetActive(true);
+			this.transform.GetChild(0).gameObject.SetActive(true);
 		}
 		switch(index)
 		{
