@@ -135,8 +135,7 @@ public class MapDataManager
                 // Checks nWidth cells in each of the four straight directions, not the diagonals.
                 for(int i = 1; i < nWidth + 1; i++)
                 {
-                    byte map = 0;
-                    map = CurMapCollisionData[x + i + z * MapWidthNum];
+                    byte map = CurMapCollisionData[x + i + z * MapWidthNum];
                     bFindWall = (map > 0 && map < 3);
                     if(bFindWall)
                     {

@@ -45,8 +45,7 @@ public class UIExistMenu : MonoBehaviour
     private void ChooseClick()
     {
         // 其他界面退出到手机主界面
-        UIType type = GlobalData.curType;
-        switch (type)
+        switch (GlobalData.curType)
         {
             case UIType.UIGame:
                 UIBalanceMenu.instance.BackMainMenu();

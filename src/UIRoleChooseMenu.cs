@@ -75,11 +75,9 @@ public class UIRoleChooseMenu : MonoBehaviour
            roleListParent_Tex.transform.GetChild(i).Find("mask").gameObject.SetActive(PlayerPrefs.GetInt("player" + (i + 1).ToString()) == 1);
            HeroConfig.SHeroData data = new HeroConfig.SHeroData();
            AvatarConfig.SAvatarData avatar = new AvatarConfig.SAvatarData();
-            bool bl=HeroConfig.GetInstance().GetHeroConfigByID((uint)i + 1, ref data);
-            if (bl)
+            if (HeroConfig.GetInstance().GetHeroConfigByID((uint)i + 1, ref data))
             {
-                bool tem = AvatarConfig.GetInstance().GetAvatarConfigByID(data.Res, ref avatar);
-                if (tem)
+                if (AvatarConfig.GetInstance().GetAvatarConfigByID(data.Res, ref avatar))
                 {
                     roleListParent_Tex.transform.GetChild(i).Find("Image").GetComponent<Image>().sprite = Resources.Load<Sprite>(avatar.HeadImage);
                 }
@@ -232,9 +230,9 @@ public class UIRoleChooseMenu : MonoBehaviour
                 TranslateConfig.STranslateData dataIntroduce = new TranslateConfig.STranslateData();
                 AvatarConfig.SAvatarData data = new AvatarConfig.SAvatarData();
 
-                bool isName = TranslateConfig.GetInstance().GetTranslateConfigByID(heroData.NameID, ref dataName);
-                bool isDescription = TranslateConfig.GetInstance().GetTranslateConfigByID(heroData.Introduce, ref dataIntroduce);
-                bool isRes = AvatarConfig.GetInstance().GetAvatarConfigByID(heroData.Res, ref data);
+                TranslateConfig.GetInstance().GetTranslateConfigByID(heroData.NameID, ref dataName);
+                TranslateConfig.GetInstance().GetTranslateConfigByID(heroData.Introduce, ref dataIntroduce);
+                AvatarConfig.GetInstance().GetAvatarConfigByID(heroData.Res, ref data);
 
 
                 ShowRoleNameText(dataName.Content);

@@ -322,9 +322,9 @@ public class UIShopMenu : MonoBehaviour
                     TranslateConfig.STranslateData tempData = new TranslateConfig.STranslateData();
                     TranslateConfig.STranslateData tempISData = new TranslateConfig.STranslateData();
                     AvatarConfig.SAvatarData tempAvatData = new AvatarConfig.SAvatarData();
-                    bool isNameOk = TranslateConfig.GetInstance().GetTranslateConfigByID(heroData.NameID, ref tempData);
-                    bool isShowOK = TranslateConfig.GetInstance().GetTranslateConfigByID(heroData.Introduce, ref tempISData);
-                    bool isAvaOK = AvatarConfig.GetInstance().GetAvatarConfigByID(heroData.Res, ref tempAvatData);
+                    TranslateConfig.GetInstance().GetTranslateConfigByID(heroData.NameID, ref tempData);
+                    TranslateConfig.GetInstance().GetTranslateConfigByID(heroData.Introduce, ref tempISData);
+                    AvatarConfig.GetInstance().GetAvatarConfigByID(heroData.Res, ref tempAvatData);
 
 
                     ShowRoleNameText(tempData.Content);
@@ -365,7 +365,7 @@ public class UIShopMenu : MonoBehaviour
                 {
                     TranslateConfig.STranslateData tempISData = new TranslateConfig.STranslateData();
 
-                    bool isShowOK = TranslateConfig.GetInstance().GetTranslateConfigByID(shopData.Introduce, ref tempISData);
+                    TranslateConfig.GetInstance().GetTranslateConfigByID(shopData.Introduce, ref tempISData);
                     ShowPropIntroduceText(tempISData.Content);
                 }
 

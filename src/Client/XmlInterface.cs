@@ -56,8 +56,7 @@ public class XmlInterface
         }
         catch (Exception error)
         {
-            string strFilePath = strPath;
-            string excepMsg = string.Format("parse .xml faild with path: {0}, exception message: {1} \r\n",strFilePath, error.Message);
+            string excepMsg = string.Format("parse .xml faild with path: {0}, exception message: {1} \r\n",strPath, error.Message);
             Debug.LogError(excepMsg);
             return false;
         }

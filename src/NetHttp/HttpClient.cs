@@ -95,8 +95,7 @@ namespace NetHttp
 
                     using (WebResponse response = httpWebRequest.GetResponse())
                     {
-                        var headers = response.Headers;
-                        HttpHeader = headers.ToString();
+                        HttpHeader = response.Headers.ToString();
 
                         using (StreamReader _responseStream = new StreamReader(response.GetResponseStream(), System.Text.Encoding.UTF8))
                         {
