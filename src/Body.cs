@@ -81,9 +81,9 @@ public class Body : MonoBehaviour
     GameObject cameraObject;
     float a;
     float b;
-    float direction;
-    float direction_new;
-    GameObject tempObj;
+    float angle;
+    float rayAngle;
+    GameObject hintIconObj;
     #endregion
     void Start()
     {
@@ -298,37 +298,37 @@ public class Body : MonoBehaviour
         distance.y = 0;
         distance = distance.normalized;
 
-        direction = Vector3.Dot(distance, cameraObject.transform.forward);
+        angle = Vector3.Dot(distance, cameraObject.transform.forward);
 
         Vector3 crossResult = Vector3.Cross(distance, cameraObject.transform.forward);
 
         // Clamped because float error can push the dot product just past ±1, where Acos returns
         // NaN.
-        if (direction > 1)
+        if (angle > 1)
         {
-            direction = 1;
+            angle = 1;
         }
-        if (direction < -1)
+        if (angle < -1)
         {
-            direction = -1;
+            angle = -1;
         }
-        direction = Mathf.Acos(direction) * Mathf.Rad2Deg;
+        angle = Mathf.Acos(angle) * Mathf.Rad2Deg;
 
-        _img.rotation = Quaternion.Euler(new Vector3(0, 0, 10 + direction * ((crossResult.y > 0) ? 1 : -1)));
+        _img.rotation = Quaternion.Euler(new Vector3(0, 0, 10 + angle * ((crossResult.y > 0) ? 1 : -1)));
         Vector3 pos = Vector3.zero;
 
-        if (direction == 0)
+        if (angle == 0)
         {
             pos = new Vector3(0, b, 0);
         }
-        else if (direction == 180)
+        else if (angle == 180)
         {
             pos = new Vector3(0, -b, 0);
         }
         else
         {
-            direction_new = 90 - direction;
-            float k = Mathf.Tan(Mathf.Deg2Rad * direction_new);
+            rayAngle = 90 - angle;
+            float k = Mathf.Tan(Mathf.Deg2Rad * rayAngle);
             // Intersects the ray of slope k with the ellipse x²/a² + y²/b² = 1, keeping the
             // pointer on the ellipse.
             pos.x = (a * b) * Mathf.Sqrt(1f / (b * b + a * a * k * k));
@@ -341,21 +341,21 @@ public class Body : MonoBehaviour
         }
         _img.transform.parent.localPosition = pos;
     }
-    public void SetFollow(GameObject came)
+    public void SetFollow(GameObject cameraObj)
     {
         // Skips if the pointer for this icon already exists; after the first call IconPath holds
         // only the file name.
-        if (tempObj != null && tempObj.name == IconPath.Substring(IconPath.LastIndexOf("/") + 1))
+        if (hintIconObj != null && hintIconObj.name == IconPath.Substring(IconPath.LastIndexOf("/") + 1))
         {
             return;
         }
        
-        tempObj = ResourceCache.CreateObj(IconPath, Vector3.zero, UIGame.instance.GetHintParentObj().transform);
+        hintIconObj = ResourceCache.CreateObj(IconPath, Vector3.zero, UIGame.instance.GetHintParentObj().transform);
         IconPath = IconPath.Substring(IconPath.LastIndexOf("/") + 1);
-        tempObj.name = IconPath;
-        tempObj.transform.localScale = Vector3.one;
-        _img = tempObj.transform.Find("renwu_jiaotou").GetComponent<RectTransform>();
-        cameraObject = came;
+        hintIconObj.name = IconPath;
+        hintIconObj.transform.localScale = Vector3.one;
+        _img = hintIconObj.transform.Find("renwu_jiaotou").GetComponent<RectTransform>();
+        cameraObject = cameraObj;
     }
     void OnBecameVisible()
     {
@@ -465,8 +465,8 @@ public class Body : MonoBehaviour
         {
             // When blocked, half the tries reverse straight back; the rest pick a random direction
             // and remember it.
-            int ron = UnityEngine.Random.Range(0, 2);
-            if(ron == 0 && 
+            int roll = UnityEngine.Random.Range(0, 2);
+            if(roll == 0 && 
                PreBlockDir != GlobalDefine.Direction.NONE)
             {
                 if(PreBlockDir == GlobalDefine.Direction.LEFT)
@@ -566,7 +566,7 @@ public class Body : MonoBehaviour
     /// </summary>
     int CalCurIndex()
     {
-        int bNextIndex = -1;
+        int nextIndex = -1;
         for (int i = 1; i < GameManager.instance.Snake.MovePathNodes.Count; i++)
         {
             Vector3 PathPos = GameManager.instance.Snake.MovePathNodes[i];
@@ -579,15 +579,15 @@ public class Body : MonoBehaviour
             if(X == CX &&
                Z == CZ)
             {
-                bNextIndex = i-1;
+                nextIndex = i-1;
                 break;
             }
         }
-        if(bNextIndex == -1)
+        if(nextIndex == -1)
         {
             return 0;
         }
-        return bNextIndex;
+        return nextIndex;
     }
 
     public void RecalWithIndex()

@@ -30,16 +30,16 @@ public class BtnShopHintEvent : MonoBehaviour,ISubmitHandler, ISelectHandler, ID
         switch (GlobalData.curType)
         {            
             case UIType.UIShop:
-                BtnShopEvent btnEvent1 = UIManager.instance.UIShop.transform.Find("Panel_shangcheng/Button_jiaose").GetComponent<BtnShopEvent>();
-                btnEvent1.SetSelectObj();
+                BtnShopEvent shop_btn = UIManager.instance.UIShop.transform.Find("Panel_shangcheng/Button_jiaose").GetComponent<BtnShopEvent>();
+                shop_btn.SetSelectObj();
                 break;
             case UIType.UIRole:
-                BtnRoleEvent btnEvent2 = UIManager.instance.UIRole.transform.Find("Panel_jiaose/Button_kaizhan").GetComponent<BtnRoleEvent>();
-                btnEvent2.SetSelectObj();
+                BtnRoleEvent role_btn = UIManager.instance.UIRole.transform.Find("Panel_jiaose/Button_kaizhan").GetComponent<BtnRoleEvent>();
+                role_btn.SetSelectObj();
                 break;
             case UIType.UIMain:
-                BtnMainMenuClickEvent btnEvnet = UIManager.instance.UIMain.transform.Find("Panel_kaishi").Find("Button_chuzheng").GetComponent<BtnMainMenuClickEvent>();
-                btnEvnet.SetSelectObj();
+                BtnMainMenuClickEvent main_btn = UIManager.instance.UIMain.transform.Find("Panel_kaishi").Find("Button_chuzheng").GetComponent<BtnMainMenuClickEvent>();
+                main_btn.SetSelectObj();
                 break;
         }
         

@@ -10,7 +10,7 @@ public class Demo : MonoBehaviour
 	private int frameCount;
 	private float rateDuration;
 	private const float calcRate = 0.5f;
-	private GUIStyle bb = new GUIStyle();
+	private GUIStyle labelStyle = new GUIStyle();
 	
 	//测试代码
 	int i = 0;
@@ -31,9 +31,9 @@ public class Demo : MonoBehaviour
 		
 		isOk = false;
 		
-		bb.normal.background = null;	//这句是设置背景画布为空  
-        bb.normal.textColor=new Color(1.0f, 0.5f, 0.0f);   //设置字体颜色   
-        bb.fontSize = 40;       //设置字体大小
+		labelStyle.normal.background = null;	//这句是设置背景画布为空  
+        labelStyle.normal.textColor=new Color(1.0f, 0.5f, 0.0f);   //设置字体颜色   
+        labelStyle.fontSize = 40;       //设置字体大小
 		
 		width = Screen.currentResolution.width;
 		height = Screen.currentResolution.height;
@@ -61,8 +61,8 @@ public class Demo : MonoBehaviour
 	{
 		// Labels sit 40 px left of screen centre and are stacked 40 px apart to fit the 40 pt
 		// font.
-		GUI.Label(new Rect(Screen.width/2-40, 0, 200, 200), "FPS: " + fps.ToString(), bb);
-		GUI.Label(new Rect(Screen.width/2-40, 40, 400, 200), "分辨率: " + width.ToString() + " X " + height.ToString(), bb);
-		GUI.Label(new Rect(Screen.width/2-40, 80, 400, 200), "D P I: " + DPI.ToString(), bb);
+		GUI.Label(new Rect(Screen.width/2-40, 0, 200, 200), "FPS: " + fps.ToString(), labelStyle);
+		GUI.Label(new Rect(Screen.width/2-40, 40, 400, 200), "分辨率: " + width.ToString() + " X " + height.ToString(), labelStyle);
+		GUI.Label(new Rect(Screen.width/2-40, 80, 400, 200), "D P I: " + DPI.ToString(), labelStyle);
 	}
 }

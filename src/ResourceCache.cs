@@ -73,10 +73,10 @@ public class ResourceCache
     /// </summary>
     public static bool LoadTexture(string strPath, out byte[] datas)
     {
-        Texture2D textRes = Resources.Load<Texture2D>(strPath);
-        if (textRes)
+        Texture2D texRes = Resources.Load<Texture2D>(strPath);
+        if (texRes)
         {
-            Color[] color = textRes.GetPixels();
+            Color[] color = texRes.GetPixels();
             datas = new byte[color.Length];
             for (int i = 0; i < color.Length; i++)
             {

@@ -105,13 +105,13 @@ public class UIFreeDieMenu : MonoBehaviour
         StartCoroutine(GameResume(false));
     }
    
-    IEnumerator GameResume(bool temp = false)
+    IEnumerator GameResume(bool bInvicible = false)
     {
         yield return new WaitForSeconds(4);
-        if (temp)
+        if (bInvicible)
         {
            
-            GameManager.instance.GameResume(temp);
+            GameManager.instance.GameResume(bInvicible);
             SoundManager.instance.PlaySound("prefab/music/Prop_Shield");
         }
         else

@@ -114,12 +114,12 @@ public class UIManager : MonoBehaviour
                     ShowExistMenu("是否返回主界面？");
                     break;
                 case UIType.UIFreeDeath:
-                    BtnFreeDieEvent btn1=UIManager.instance.UIFreeDeath.transform.Find("Panel_miansi/Button_xuanze").GetComponent<BtnFreeDieEvent>();
-                    btn1.SetSelectObj();
+                    BtnFreeDieEvent freeDieBtn=UIManager.instance.UIFreeDeath.transform.Find("Panel_miansi/Button_xuanze").GetComponent<BtnFreeDieEvent>();
+                    freeDieBtn.SetSelectObj();
                     break;
                 case UIType.UIDeath:
-                    BtnDeathEvent btn2=UIManager.instance.UIDeath.transform.Find("Panel_tishi_zhenwang/Button_xuanze").GetComponent<BtnDeathEvent>();
-                    btn2.SetSelectObj();
+                    BtnDeathEvent deathBtn=UIManager.instance.UIDeath.transform.Find("Panel_tishi_zhenwang/Button_xuanze").GetComponent<BtnDeathEvent>();
+                    deathBtn.SetSelectObj();
                       break;
                 case UIType.UIBalance:
 

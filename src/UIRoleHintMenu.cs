@@ -40,7 +40,7 @@ public class UIRoleHintMenu : MonoBehaviour {
 	public HeroConfig.SHeroData data;
 	public ShopConfig.SShopData shopdata;
 	private int type;
-	private int temp;
+	private int openedFrom;
 
 	private void Awake()
 	{
@@ -86,7 +86,7 @@ public class UIRoleHintMenu : MonoBehaviour {
 		switch(btnType)
 		{
 			case DefineButtonName.UIRoleHint_Btn.Button_goumai:
-				if(temp == 1)
+				if(openedFrom == 1)
 				{
 					ClickBuy();
 				}
@@ -230,7 +230,7 @@ public class UIRoleHintMenu : MonoBehaviour {
 
 	//积分解锁角色
 	private void ClickJieSuo(){
-		if(temp == 1){//角色选择菜单
+		if(openedFrom == 1){//角色选择菜单
 			if(GlobalData.totalScore >= (int)data.Number){
 				PlayerPrefs.SetInt("player"+data.HeroID, 0);
 				TranslateConfig.STranslateData tran = new TranslateConfig.STranslateData();
@@ -268,9 +268,9 @@ public class UIRoleHintMenu : MonoBehaviour {
 
 		//角色选择菜单
        if(UIManager.instance.UIRole.transform.GetChild(0).gameObject.activeInHierarchy){
-             BtnRoleEvent roleEvent2 = UIManager.instance.UIRole.transform.Find("Panel_jiaose/Button_kaizhan").GetComponent<BtnRoleEvent>();
-            GameObject roleBtnObj2 = UIRoleChooseMenu.instance.roleListParent_Tex.transform.GetChild((int)data.HeroID- 1).gameObject;
-            roleEvent2.SetSelectObj2(roleBtnObj2);
+             BtnRoleEvent roleEvent = UIManager.instance.UIRole.transform.Find("Panel_jiaose/Button_kaizhan").GetComponent<BtnRoleEvent>();
+            GameObject roleBtnObj = UIRoleChooseMenu.instance.roleListParent_Tex.transform.GetChild((int)data.HeroID- 1).gameObject;
+            roleEvent.SetSelectObj2(roleBtnObj);
         }
         //商店菜单
         else
@@ -287,8 +287,8 @@ public class UIRoleHintMenu : MonoBehaviour {
 		else{
 			obj = UIShopMenu.instance.propListParent.transform.GetChild((int)shopdata.ID-1).gameObject;
 			//回归选择item自动跳转
-			BtnItemEvent itemEvent1 = UIManager.instance.UIShop.transform.Find("Panel_shangcheng/Panel_libao/Image_Scroll/Scroll View/Viewport/Content/Button0").GetComponent<BtnItemEvent>();
-            itemEvent1.SetSelectObj2(obj);
+			BtnItemEvent itemEvent = UIManager.instance.UIShop.transform.Find("Panel_shangcheng/Panel_libao/Image_Scroll/Scroll View/Viewport/Content/Button0").GetComponent<BtnItemEvent>();
+            itemEvent.SetSelectObj2(obj);
 			shopdata = new ShopConfig.SShopData();
 		}
 		}
@@ -391,12 +391,12 @@ public class UIRoleHintMenu : MonoBehaviour {
 	//关闭提示菜单
 	private void CloseHintMenu(){
 		this.transform.GetChild(0).gameObject.SetActive(false);
-		temp = 0;		
+		openedFrom = 0;		
 	}
 	//显示提示菜单
 	public void ShowPanel(HeroConfig.SHeroData heroData,ShopConfig.SShopData shopData, int index)
 	{
-		temp = index;
+		openedFrom = index;
 		if(! this.transform.GetChild(0).gameObject.activeInHierarchy){
 			this.transform.GetChild(0).gameObject.SetActive(true);
 		}

@@ -37,7 +37,7 @@ public class UIShopMenu : MonoBehaviour
     /// Either Button_jiaose or Button_libao once a tab is selected; empty until then, and ClickBuy
     /// does nothing while it is empty.
     /// </summary>
-    private string temp_type = string.Empty;
+    private string selectedTab = string.Empty;
 
     /// <summary>
     /// Index of the last item whose name held digits, kept between calls for names that hold none.
@@ -225,7 +225,7 @@ public class UIShopMenu : MonoBehaviour
 
     private void ClickBuy()
     {
-        if (temp_type == "Button_jiaose")
+        if (selectedTab == "Button_jiaose")
         {
             // A stored value of 0 means owned, so buying is blocked.
             if (PlayerPrefs.GetInt("player" + heroData.HeroID)==0)
@@ -238,7 +238,7 @@ public class UIShopMenu : MonoBehaviour
             UIManager.instance.ShowRoleHint(heroData,new ShopConfig.SShopData(),2);
         }
 
-        if (temp_type == "Button_libao")
+        if (selectedTab == "Button_libao")
         {
             UIManager.instance.ShowRoleHint(heroData, shopData,2);
         }
@@ -261,13 +261,13 @@ public class UIShopMenu : MonoBehaviour
             {
                 panel_juese.gameObject.SetActive(true);
                 panel_libao.gameObject.SetActive(false);
-                temp_type = "Button_jiaose";
+                selectedTab = "Button_jiaose";
             }
             if (type == "Button_libao")
             {
                 panel_juese.gameObject.SetActive(false);
                 panel_libao.gameObject.SetActive(true);
-                temp_type = "Button_libao";
+                selectedTab = "Button_libao";
             }
             return;
         }
@@ -277,7 +277,7 @@ public class UIShopMenu : MonoBehaviour
 
         // Up from the buy button goes to the first item of the open panel, and right goes to the
         // back button.
-        if (type=="Button_goumai" &&temp_type=="Button_libao")
+        if (type=="Button_goumai" &&selectedTab=="Button_libao")
         {
             nav = new Navigation();
             nav.mode = Navigation.Mode.Explicit;
@@ -301,7 +301,7 @@ public class UIShopMenu : MonoBehaviour
         {
             index = int.Parse(indexStr);
         }
-        if (temp_type == "Button_jiaose")
+        if (selectedTab == "Button_jiaose")
         {
             string tempStr = string.Empty;
             // Names with no digits, such as Button_goumai, disable the last selected item's button
@@ -348,7 +348,7 @@ public class UIShopMenu : MonoBehaviour
             }
         }
     
-        if (temp_type=="Button_libao")
+        if (selectedTab=="Button_libao")
         {
             if (indexStr == string.Empty || indexStr == null)
             {

@@ -10,7 +10,7 @@ public class UIVoiceHintMenu : MonoBehaviour
     public static UIVoiceHintMenu instance;
 
     private Text hintText;
-    Coroutine c;
+    Coroutine finishCoroutine;
     private TipsConfig.STipsData tipdata;
     private void Awake()
     {
@@ -57,8 +57,8 @@ public class UIVoiceHintMenu : MonoBehaviour
     private void BtnClickSkip()
     {
         SoundManager.instance.PauseOtherSound();
-        if(c!=null)
-        StopCoroutine(c);
+        if(finishCoroutine!=null)
+        StopCoroutine(finishCoroutine);
         CancelInvoke("DelayVoice");
         StartGame();
     }
@@ -81,7 +81,7 @@ public class UIVoiceHintMenu : MonoBehaviour
         SoundManager.instance.PlayOtherSound(tipdata.Res);
         // Reads the clip SoundManager reports after PlayOtherSound, to time the end of the tip.
         AudioClip audioClip = SoundManager.instance.GetAudioClip();
-       c= StartCoroutine(PlayAudioFinish(audioClip.length, FinishCallBack));
+       finishCoroutine= StartCoroutine(PlayAudioFinish(audioClip.length, FinishCallBack));
     }
     private void FinishCallBack()
     {
