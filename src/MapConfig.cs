@@ -3,7 +3,7 @@ using System.Xml;
 using UnityEngine;
 
 /// <summary>
-/// Map rows keyed by the ID attribute, stored as LevelID. Init must run before lookups.
+/// Map rows keyed by the ID attribute, stored as MapID. Init must run before lookups.
 /// </summary>
 public class MapConfig
 {
@@ -13,7 +13,7 @@ public class MapConfig
     //数据结构
     public struct SMapData
     {
-        public uint LevelID;
+        public uint MapID;
         public string ResName;
         /// <summary>
         /// Null unless the row has an Obstacle attribute.
@@ -62,7 +62,7 @@ public class MapConfig
             SMapData sMap = new SMapData();
             XmlAttribute xatID = root.GetAttributeNode("ID");
             if (xatID != null)
-                sMap.LevelID = uint.Parse(root.GetAttribute("ID"));
+                sMap.MapID = uint.Parse(root.GetAttribute("ID"));
             XmlAttribute xatResName = root.GetAttributeNode("ResName");
             if (xatResName != null)
                 sMap.ResName = root.GetAttribute("ResName").ToString();
@@ -84,7 +84,7 @@ public class MapConfig
             if (xatMusic != null)
                 sMap.Music = root.GetAttribute("Music").ToString();
             // A repeated ID makes Add throw.
-            m_Dic.Add(sMap.LevelID, sMap);
+            m_Dic.Add(sMap.MapID, sMap);
         }
     }
 

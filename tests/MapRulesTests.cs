@@ -52,7 +52,7 @@ public class MapRulesTests : GameTest
     public void MapWithoutCollisionTextureKeepsThePreviousGrid()
     {
         var maps = (System.Collections.Generic.Dictionary<uint, MapConfig.SMapData>)GetField(MapConfig.GetInstance(), "m_Dic");
-        maps[901] = new MapConfig.SMapData { LevelID = 901, ResName = "Missing" };
+        maps[901] = new MapConfig.SMapData { MapID = 901, ResName = "Missing" };
         byte[] before = Grid;
         MapDataManager.LoadMapCollision(901);
         maps.Remove(901);
