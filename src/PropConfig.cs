@@ -45,12 +45,12 @@ public class PropConfig
     }
 
     //按ID查找道具配置
-    public bool GetPropConfigByID(uint ID, ref SPropData avatar)
+    public bool GetPropConfigByID(uint ID, ref SPropData prop)
     {
         // An unknown ID returns false and leaves the argument unchanged.
         if (!m_Dic.ContainsKey(ID))
             return false;
-        avatar = m_Dic[ID];
+        prop = m_Dic[ID];
         return true;
     }
 

@@ -231,9 +231,9 @@ public class SnakeController : MonoBehaviour
     }
 
     //捡到东西
-    public void GotItem(GameObject coin)
+    public void GotItem(GameObject item)
     {
-        ItemFunction Func = coin.GetComponent<ItemFunction>();
+        ItemFunction Func = item.GetComponent<ItemFunction>();
         if (Func)
         {
             Func.BeCatched();
