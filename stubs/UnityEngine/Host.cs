@@ -158,12 +158,10 @@ namespace UnityEngine
         internal static void Refresh(GameObject go)
         {
             if (go.isAsset || go.destroyed) return;
-            bool active = go.activeInHierarchy;
             foreach (Component c in go.components.ToArray())
             {
                 if (!(c is Behaviour b) || b.destroyed) continue;
-                active = go.activeInHierarchy;
-                if (active && !b.awoken)
+                if (go.activeInHierarchy && !b.awoken)
                 {
                     b.awoken = true;
                     Call(b, "Awake");
